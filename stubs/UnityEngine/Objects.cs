@@ -113,8 +113,7 @@ namespace UnityEngine
         internal Quaternion localRot = Quaternion.identity;
 
         public Vector3 localPosition { get => localPos; set => localPos = value; }
-        public Quaternion localRotation { get => localRot; set => localRot = value; }
-        public Transform parent { get => parentTransform; set => SetParent(value); }
+        public Transform parent => parentTransform;
         internal Transform root => parentTransform == null ? this : parentTransform.root;
 
         public Vector3 position
