@@ -17,7 +17,12 @@ public static class Program
     {
         Start();
         string line;
-        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null && Run(line)) { }
+        bool more = true;
+        while (more && !Engine.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            try { more = Run(line); }
+            catch (Exception) { Console.WriteLine("cannot do: " + line); }
+        }
     }
 
     public static void Start()

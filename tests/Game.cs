@@ -43,6 +43,7 @@ static class Game
     public static GameObject Object(string name) => GameObject.Find(name);
     public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
     public static bool Shown(string name) => GameObject.Find(name) != null;
+    public static string Text(string name) => GameObject.Find(name).GetComponent<TMPro.TMP_Text>().text.Trim();
     public static InventoryController Inventory => Camera.main.GetComponent<InventoryController>();
     public static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 

@@ -8,8 +8,6 @@ using static Game;
 /// <summary>One test for each job of the game, played through the example's scenes.</summary>
 public class JobTests
 {
-    static string Text(string name) => Find<TMP_Text>(name).text.Trim();
-
     [Fact]
     public void MainMenuOpensSettingsStartsTheDayAndQuits()
     {

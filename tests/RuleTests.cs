@@ -11,8 +11,6 @@ using State = ActionButtonScript.ButtonState;
 /// the action buttons' limits, each lesson's end and the settings pause.</summary>
 public class RuleTests
 {
-    static string Text(string name) => Find<TMP_Text>(name).text;
-
     static State StateOf(string button) => Find<ActionButtonScript>(button).currentState;
 
     static ItemData ItemOn(string button) => Holder(button).Find("Grid(Clone)").Find("Item(Clone)").GetComponent<InventoryItem>().itemData;
