@@ -202,6 +202,7 @@ public static class Scenes
         cg.CGControl.AddState("None", 0);
         foreach (string name in cg.CGNames) cg.CGControl.AddState(name, 3);
 
+        // The music source plays on awake.
         audio.DefaultAudio.Play();
     }
 
@@ -320,7 +321,7 @@ public static class Scenes
 
     static GameObject Character(string name, Transform parent, float x, params Type[] types)
     {
-        GameObject go = Ui(name, parent, x, 700, 200, 200, types.Prepend(typeof(SpriteToUi)).Prepend(typeof(Animator)).Prepend(typeof(SpriteRenderer)).Prepend(typeof(Image)).ToArray());
+        GameObject go = Ui(name, parent, x, 700, 200, 200, new[] { typeof(Image), typeof(SpriteRenderer), typeof(Animator), typeof(SpriteToUi) }.Concat(types).ToArray());
         Get<SpriteRenderer>(go).sprite = new Sprite(name);
         SpriteToUi copy = Get<SpriteToUi>(go);
         copy.sr = Get<SpriteRenderer>(go);
