@@ -121,33 +121,31 @@ public static class Program
     /// <summary>What a player would see on the screen now.</summary>
     static void Look()
     {
-        var objects = Engine.Objects().Where(g => g.activeInHierarchy).ToList();
-        T[] All<T>() => objects.SelectMany(g => g.GetComponents<Component>().OfType<T>()).ToArray();
         void Show(string title, System.Collections.Generic.IEnumerable<string> lines)
         {
             foreach (string text in lines) Console.WriteLine(title + ": " + text);
         }
         Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
-        Show("text", All<TMP_Text>().Where(t => t.enabled && t.text != "").Select(t => t.name + " = " + t.text.Trim()));
-        Show("text", All<Text>().Where(t => t.enabled).Select(t => t.name + " = " + t.text));
-        Show("button", All<Button>().Select(b => b.name + (b.interactable ? "" : " (locked)")));
-        Show("fill", All<Image>().Where(i => i.enabled && i.fillAmount < 1).Select(i => i.name + " " + i.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + " " + i.color));
-        Show("bar", All<UiHealthBar>().Select(b => b.name + " " + b.mask.rectTransform.sizeDelta.x.ToString("0", CultureInfo.InvariantCulture) + " px"));
-        Show("slider", All<Slider>().Select(s => s.name + " " + s.value.ToString(CultureInfo.InvariantCulture)));
-        Show("animator", All<Animator>().Select(a => a.name + " " + a.CurrentState));
-        Show("playing", All<AudioSource>().Where(a => a.isPlaying).Select(a => a.name));
+        Show("text", Engine.Active<TMP_Text>().Where(t => t.enabled && t.text != "").Select(t => t.name + " = " + t.text.Trim()));
+        Show("text", Engine.Active<Text>().Where(t => t.enabled).Select(t => t.name + " = " + t.text));
+        Show("button", Engine.Active<Button>().Select(b => b.name + (b.interactable ? "" : " (locked)")));
+        Show("fill", Engine.Active<Image>().Where(i => i.enabled && i.fillAmount < 1).Select(i => i.name + " " + i.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + " " + i.color));
+        Show("bar", Engine.Active<UiHealthBar>().Select(b => b.name + " " + b.mask.rectTransform.sizeDelta.x.ToString("0", CultureInfo.InvariantCulture) + " px"));
+        Show("slider", Engine.Active<Slider>().Select(s => s.name + " " + s.value.ToString(CultureInfo.InvariantCulture)));
+        Show("animator", Engine.Active<Animator>().Select(a => a.name + " " + a.CurrentState));
+        Show("playing", Engine.Active<AudioSource>().Where(a => a.isPlaying).Select(a => a.name));
         Show("label", Engine.Labels);
         Camera camera = Camera.main;
         if (camera != null)
         {
-            Show("collider", All<Collider>().Select(c => (c, p: camera.WorldToScreenPoint(c.transform.position)))
+            Show("collider", Engine.Active<Collider>().Select(c => (c, p: camera.WorldToScreenPoint(c.transform.position)))
                 .Where(x => x.p.z > 0).Select(x => x.c.name + " at " + (Vector2)x.p));
         }
-        Show("grid", All<ItemGrid>().Select(g => Path(g.transform) + " at " + (Vector2)g.transform.position + " " + g.gridSizeWidth + "x" + g.gridSizeHeight));
+        Show("grid", Engine.Active<ItemGrid>().Select(g => Path(g.transform) + " at " + (Vector2)g.transform.position + " " + g.gridSizeWidth + "x" + g.gridSizeHeight));
         InventoryItem carried = camera == null ? null : camera.GetComponent<InventoryController>().selectedItem;
-        Show("item", All<InventoryItem>().Where(i => i.itemData != null).Select(i => i.itemData.name + (i == carried
+        Show("item", Engine.Active<InventoryItem>().Where(i => i.itemData != null).Select(i => i.itemData.name + (i == carried
             ? " carried at " + (Vector2)i.transform.position
             : " on " + Path(i.transform.parent) + " at tile (" + i.onGridPositionX + ", " + i.onGridPositionY + ")") + (i.rotated ? ", rotated" : "")));
-        Show("highlight", objects.Where(g => g.name == "Highlighter").Select(g => "on " + Path(g.transform.parent) + " at " + (Vector2)g.transform.position + " size " + ((RectTransform)g.transform).sizeDelta));
+        Show("highlight", new[] { GameObject.Find("Highlighter") }.Where(g => g != null).Select(g => "on " + Path(g.transform.parent) + " at " + (Vector2)g.transform.position + " size " + ((RectTransform)g.transform).sizeDelta));
     }
 }

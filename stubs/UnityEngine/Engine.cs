@@ -63,6 +63,9 @@ namespace UnityEngine
             return list;
         }
 
+        /// <summary>The components of type T on active scene objects, in hierarchy order.</summary>
+        public static List<T> Active<T>() => Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
+
         public static void Frame()
         {
             frame++;
@@ -93,7 +96,7 @@ namespace UnityEngine
                 else if (frame > c.resumeFrame && Time.time >= c.resumeAt) Step(c);
                 if (c.done) coroutines.Remove(c);
             }
-            foreach (Animator animator in Objects().SelectMany(g => g.components.OfType<Animator>()).Where(a => a.isActiveAndEnabled).ToList())
+            foreach (Animator animator in Active<Animator>().Where(a => a.isActiveAndEnabled))
             {
                 animator.Advance(Time.deltaTime);
             }
@@ -116,7 +119,7 @@ namespace UnityEngine
             Physics.Reset();
         }
 
-        static List<MonoBehaviour> Behaviours() => Objects().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+        static List<MonoBehaviour> Behaviours() => Active<MonoBehaviour>();
 
         static void Each(string method)
         {

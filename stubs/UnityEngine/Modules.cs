@@ -135,7 +135,7 @@ namespace UnityEngine
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static GameObject hovered, pressed;
 
-        static List<Collider> Colliders() => Engine.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).ToList();
+        static List<Collider> Colliders() => Engine.Active<Collider>();
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
@@ -188,7 +188,7 @@ namespace UnityEngine
         // overlap a collider tell both sides, when one side has a Rigidbody.
         internal static void Step(float dt)
         {
-            foreach (Rigidbody body in Engine.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
+            foreach (Rigidbody body in Engine.Active<Rigidbody>())
             {
                 body.transform.position = body.transform.position + body.velocity * dt;
                 body.velocity = body.velocity * (1f / (1f + body.drag * dt));
