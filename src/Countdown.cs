@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// timerActive is never set true here, so the count does not run on its own.
+/// Counts down from timeStart once the script starts.
 /// </summary>
 public class Countdown : MonoBehaviour
 {
@@ -10,7 +10,7 @@ public class Countdown : MonoBehaviour
 
     public Text textBox;
 
-    bool timerActive = false;
+    bool timerActive = true;
     
     void Start()
     {

@@ -136,9 +136,8 @@ public class InventoryController : MonoBehaviour
 
         HandleHighlight();
 
-        // GetMouseButton reports the held state, so this runs on every frame the button is down,
-        // not once per press.
-        if (Input.GetMouseButton(0))
+        // Once per press, however many frames the button is held.
+        if (Input.GetMouseButtonDown(0))
         {
             LeftMouseButtonClick();
         }

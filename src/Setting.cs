@@ -57,6 +57,7 @@ public class Setting : MonoBehaviour
      
        audioHolder.UseDefaultAudio();
        GameManager.SetFristRoom();
+       SettingButton.SetActive(false);
     }
 
     public void OpenSetting()
@@ -64,8 +65,8 @@ public class Setting : MonoBehaviour
         setting.SetActive(true);
         if (GameManager.NotMainMenu == true)
         {
-            // The settings button is only turned on outside the main menu, and nothing in this
-            // class turns it off.
+            // The settings button is only turned on outside the main menu; BackMainScene turns it
+            // off.
             SettingButton.SetActive(true);
     
         }

@@ -71,7 +71,8 @@ static class Game
         Assert.Equal(item, Inventory.selectedItem.itemData.name);
     }
 
-    public static void Click() => Do("down", "up");
+    /// <summary>A player's click: the button stays down for several frames.</summary>
+    public static void Click(string hold = "0.1") => Do("down", "wait " + hold, "up");
 
     /// <summary>Picks the room's items into the bag's top row, then clicks the door to the timetable.</summary>
     public static void ToCalendar(params string[] items)

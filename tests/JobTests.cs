@@ -46,6 +46,8 @@ public class JobTests
         Assert.Equal("Main menu", Scene);
         Assert.False(Find<GameManager>("GameManager").NotMainMenu);
         Assert.True(Find<AudioSource>("DefaultAudio").isPlaying);
+        Do("key Escape", "click Settings");
+        Assert.False(Shown("BackToMenu"));
         Do("click Exit");
         Assert.True(Engine.QuitRequested);
         NoErrors();
@@ -119,7 +121,8 @@ public class JobTests
         PointTile(Bag, 0, 0, 1, 2);
         Assert.True(Shown("Highlighter"));
         Assert.Equal(new Vector2(32, 64), ((RectTransform)Object("Highlighter").transform).sizeDelta);
-        Click();
+        // Held for ten frames, an even number: it still places once.
+        Click("0.15");
         InventoryItem ruler = Bag.GetComponentInChildren<InventoryItem>();
         Assert.Null(Inventory.selectedItem);
         Assert.Equal((0, 0), (ruler.onGridPositionX, ruler.onGridPositionY));
@@ -331,6 +334,8 @@ public class JobTests
         Do("click LunchBreak", "wait 0.1");
         Assert.Equal("LunchBreak", Scene);
         Assert.Equal("60.00", Find<Text>("Countdown").text);
+        Do("wait 2");
+        Assert.Equal("58.00", Find<Text>("Countdown").text);
         Do("mouse 800 600");
         Vector3 lunch = Camera.main.WorldToScreenPoint(Object("Lunch").transform.position);
         Assert.Equal((800, 600, 1), ((int)System.MathF.Round(lunch.x), (int)System.MathF.Round(lunch.y), (int)System.MathF.Round(lunch.z)));

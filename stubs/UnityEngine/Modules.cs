@@ -25,6 +25,7 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetMouseButton(int button) => buttons[button];
+        public static bool GetMouseButtonDown(int button) => buttonsDown[button];
 
         public static float GetAxisRaw(string axisName) => axisName switch
         {
