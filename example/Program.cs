@@ -133,7 +133,7 @@ public static class Program
         Show("bar", Engine.Active<UiHealthBar>().Select(b => b.name + " " + b.mask.rectTransform.sizeDelta.x.ToString("0", CultureInfo.InvariantCulture) + " px"));
         Show("slider", Engine.Active<Slider>().Select(s => s.name + " " + s.value.ToString(CultureInfo.InvariantCulture)));
         Show("animator", Engine.Active<Animator>().Select(a => a.name + " " + a.CurrentState));
-        Show("playing", Engine.Active<AudioSource>().Where(a => a.isPlaying).Select(a => a.name));
+        Show("playing", Engine.Active<AudioSource>().Where(a => a.isPlaying).Select(a => a.name + " at volume " + a.volume.ToString(CultureInfo.InvariantCulture)));
         Show("label", Engine.Labels);
         Camera camera = Camera.main;
         if (camera != null)

@@ -359,7 +359,8 @@ public static class Scenes
         {
             GameObject thing = Box(Items[i].name, talk.pickable.transform, new Vector3(-1.5f + 1.5f * i, 0, -3), new Vector3(0.5f, 0.5f, 0.5f),
                 typeof(Rigidbody), typeof(MeshRenderer), typeof(Disappear));
-            Get<Rigidbody>(thing).drag = 4;
+            // Enough drag that the throw on spawn leaves the item on the screen.
+            Get<Rigidbody>(thing).drag = 10;
             Disappear pick = Get<Disappear>(thing);
             pick.Itemname = Items[i].name;
             pick.idNumber = i;
@@ -431,7 +432,10 @@ public static class Scenes
         DropdownSample sample = Get<DropdownSample>(ui);
         Wire(sample, "text", Label("Selection", ui.transform, 300, 300, ""));
         Wire(sample, "dropdownWithoutPlaceholder", Get<TMP_Dropdown>(Ui("DropdownA", ui.transform, 300, 400, 200, 30, typeof(TMP_Dropdown))));
-        Wire(sample, "dropdownWithPlaceholder", Get<TMP_Dropdown>(Ui("DropdownB", ui.transform, 300, 360, 200, 30, typeof(TMP_Dropdown))));
+        TMP_Dropdown withPlaceholder = Get<TMP_Dropdown>(Ui("DropdownB", ui.transform, 300, 360, 200, 30, typeof(TMP_Dropdown)));
+        // A dropdown with a placeholder starts with nothing chosen.
+        withPlaceholder.value = -1;
+        Wire(sample, "dropdownWithPlaceholder", withPlaceholder);
         Button("Submit", ui.transform, 300, 200, sample.OnButtonClick);
 
         ItemSlot slot = Get<ItemSlot>(Ui("ItemSlot", ui.transform, 1600, 200, 64, 64, typeof(Image), typeof(ItemSlot)));

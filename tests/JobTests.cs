@@ -343,10 +343,10 @@ public class JobTests
         Assert.False(Shown("Lunch"));
         Assert.True(Shown("Lunch(Clone)"));
 
+        Do("click Submit");
+        Assert.Equal("Error: Please make a selection", Find<TMP_Text>("Selection").text);
         Do("pick DropdownA 2", "pick DropdownB 1", "click Submit");
         Assert.Equal("Selected values:\n2 - 1", Find<TMP_Text>("Selection").text);
-        Do("pick DropdownB -1", "click Submit");
-        Assert.Equal("Error: Please make a selection", Find<TMP_Text>("Selection").text);
 
         Assert.Equal("Calculator", Find<Image>("ActionSlot").sprite.name);
         Do("call ItemSlot SetItemData 1");
