@@ -222,7 +222,7 @@ public static class Scenes
         combat.enemyDamageText = Label("EnemyDamage", combatTransform, 1400, 950, "");
 
         EndSceneTrigger end = Get<EndSceneTrigger>(combatObject);
-        end.DefeatPanel2 = combat.fail2 = EndPanel("Fail2", combatTransform, "You failed the Math test...");
+        end.DefeatPanel2 = combat.fail2 = EndPanel("Fail2", combatTransform, "You failed this lesson...");
         end.DefeatPanel1 = combat.fail1 = EndPanel("Fail1", combatTransform, "You failed English...");
         end.VictoryPanel = combat.victoryLevel = EndPanel("VictoryLevel", combatTransform, "Lesson passed!");
         end.WinPanel = combat.victoryGame = EndPanel("VictoryGame", combatTransform, "You beat the lecturer! The school day is over.");

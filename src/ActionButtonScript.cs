@@ -11,8 +11,8 @@ public class ActionButtonScript : MonoBehaviour
 {
     public InventoryController inventoryController;
     /// <summary>
-    /// These lists are static, so every instance uses them and they outlive scene loads; destroyed
-    /// buttons can stay listed.
+    /// These lists are static, so every instance uses them and they outlive scene loads; a destroyed
+    /// player button leaves them in OnDestroy.
     /// </summary>
     private static List<ActionButtonScript> playerAttackButtons = new List<ActionButtonScript>();
     private static List<ActionButtonScript> playerDefenseButtons = new List<ActionButtonScript>();
@@ -96,7 +96,7 @@ public class ActionButtonScript : MonoBehaviour
             {
                 // 对于攻击按钮只的单选逻辑
                 // 先取消其他的攻击状态
-                if (playerAttackButtons.Count > 1)
+                if (playerAttackButtons.Count > 0)
                 {
                     playerAttackButtons[0].SetStateAndRemoveFromList(playerAttackButtons[0], ButtonState.Attack, ButtonState.Inactive, playerAttackButtons);
                 }
@@ -107,6 +107,7 @@ public class ActionButtonScript : MonoBehaviour
                 }
                 currentState = ButtonState.Attack;
                 playerAttackButtons.Add(this);
+                UpdateButtonVisuals();
             }
         }
         else if (combatHandler.enemyActionButtons.Contains(gameObject))  // 判断逻辑
@@ -132,7 +133,7 @@ public class ActionButtonScript : MonoBehaviour
                 }
 
             }
-            // Only the enemy branch redraws here; player buttons redraw through the helper calls.
+            // Player buttons redraw through the helper calls, or above when they leave Inactive.
             UpdateButtonVisuals();
         }
     }
@@ -173,6 +174,12 @@ public class ActionButtonScript : MonoBehaviour
         button.currentState = newState;
         buttonList.Remove(button);
         button.UpdateButtonVisuals();
+    }
+
+    void OnDestroy()
+    {
+        playerAttackButtons.Remove(this);
+        playerDefenseButtons.Remove(this);
     }
     
 

@@ -116,9 +116,8 @@ public class ActiveDialogue : MonoBehaviour
             midActive = false;
 
         }
-        // Until timerActive is cleared below, this check would repeat every frame. Once timeStart
-        // is past the threshold it keeps matching, so leave is invoked again on later frames.
-        if (timeStart < 0.01)
+        // Runs once: clearing timerActive below keeps leave from being invoked again.
+        if (timerActive && timeStart < 0.01)
         {
             Dialogue4.SetActive(true);
             pickable.SetActive(false);

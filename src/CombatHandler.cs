@@ -103,7 +103,7 @@ public class CombatHandler : MonoBehaviour
         {
             fail1.SetActive(true);
         }
-        else if (SceneManager.GetActiveScene().name == "Math" && playerCurrentHealth == 0)
+        else if ((SceneManager.GetActiveScene().name == "Math" || SceneManager.GetActiveScene().name == "PE") && playerCurrentHealth == 0)
         {
             fail2.SetActive(true);
         }

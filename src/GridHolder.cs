@@ -89,8 +89,7 @@ public class GridHolder : MonoBehaviour, IPointerEnterHandler
 
                     RectTransform parentRectTransform = gridHolder.GetComponent<RectTransform>();
                     float gridXPosition = (parentRectTransform.rect.width - (widthSlots * 32)) / 2;
-                    // This vertical formula differs in sign from the two above.
-                    float gridYPosition = (parentRectTransform.rect.height + ((heightSlots - 100) * 32)) / 100;
+                    float gridYPosition = (parentRectTransform.rect.height - ((heightSlots + 100) * 32)) / 100;
                     gridObject.transform.localPosition = new Vector3(gridXPosition, gridYPosition, 0);
                 }
 

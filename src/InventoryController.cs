@@ -188,11 +188,12 @@ public class InventoryController : MonoBehaviour
     {
         if (selectedItemGrid == null)
         {
+            Destroy(itemToInsert.gameObject);
             return;
         }
         
         // FindSpaceForObject returns null when nothing fits. The item is placed only if the
-        // position is also inside the grid size.
+        // position is also inside the grid size; else it is removed, as with no grid.
         Vector2Int? freeSpaceInGridPosition = selectedItemGrid.FindSpaceForObject(itemToInsert);
 
         if (freeSpaceInGridPosition != null &&
@@ -202,6 +203,10 @@ public class InventoryController : MonoBehaviour
             freeSpaceInGridPosition.Value.y < selectedItemGrid.gridSizeHeight)
         {
             selectedItemGrid.PlaceItem(itemToInsert, freeSpaceInGridPosition.Value.x, freeSpaceInGridPosition.Value.y);
+        }
+        else
+        {
+            Destroy(itemToInsert.gameObject);
         }
     }
 
@@ -363,7 +368,7 @@ public class InventoryController : MonoBehaviour
     private void PlaceItem(Vector2Int tileGridPosition)
     {
         // On failure the item stays carried. On success, any item it swapped with becomes the new
-        // carried item and is brought to the front.
+        // carried item, is brought to the front and lets raycasts through, as on pickup.
         if (selectedItemGrid.PlaceItem(selectedItem, tileGridPosition.x, tileGridPosition.y, ref overlapItem))
         {
             if (selectedItem != null)
@@ -385,6 +390,7 @@ public class InventoryController : MonoBehaviour
                 overlapItem = null;
                 rectTransform = selectedItem.GetComponent<RectTransform>();
                 rectTransform.SetAsLastSibling();
+                selectedItem.GetComponent<Image>().raycastTarget = false;
             }
         }
     }
@@ -448,7 +454,7 @@ public class InventoryController : MonoBehaviour
         {
             // Deactivated first so it vanishes from view this frame.
             selectedItem.gameObject.SetActive(false);
-            Destroy(selectedItem);
+            Destroy(selectedItem.gameObject);
             selectedItem = null;
         }
     }

@@ -58,6 +58,7 @@ public class Setting : MonoBehaviour
        audioHolder.UseDefaultAudio();
        GameManager.SetFristRoom();
        SettingButton.SetActive(false);
+       Time.timeScale = 1;
     }
 
     public void OpenSetting()

@@ -44,6 +44,7 @@ public class JobTests
 
         Do("key Escape", "click BackToMenu");
         Assert.Equal("Main menu", Scene);
+        Assert.Equal(1, Time.timeScale);
         Assert.False(Find<GameManager>("GameManager").NotMainMenu);
         Assert.True(Find<AudioSource>("DefaultAudio").isPlaying);
         Do("key Escape", "click Settings");
@@ -216,7 +217,7 @@ public class JobTests
     public void ActionSlotsHoldItemsAndButtonsCycleUnlessAnItemIsCarried()
     {
         Start();
-        ToCalendar("Ruler");
+        ToCalendar("Ruler", "Calculator");
         Do("click Math");
         ThroughTalk();
         Assert.Equal("Exam paper", Holder("EnemyAction2").Find("Grid(Clone)").Find("Item(Clone)").GetComponent<InventoryItem>().itemData.name);
@@ -233,8 +234,28 @@ public class JobTests
         Assert.True(slot.hasItems);
         Assert.True(Find<Button>("PlayerAction1").interactable);
 
-        var states = Enumerable.Range(0, 3).Select(_ => { Do("click PlayerAction1"); return Find<ActionButtonScript>("PlayerAction1").currentState; });
-        Assert.Equal(new[] { ActionButtonScript.ButtonState.Attack, ActionButtonScript.ButtonState.Defense, ActionButtonScript.ButtonState.Attack }, states.ToArray());
+        var states = Enumerable.Range(0, 3).Select(_ => { Do("click PlayerAction1"); return (Find<ActionButtonScript>("PlayerAction1").currentState, Find<Button>("PlayerAction1").GetComponentInChildren<TMP_Text>().text); });
+        Assert.Equal(new[] { (ActionButtonScript.ButtonState.Attack, "Attack"), (ActionButtonScript.ButtonState.Defense, "Defense"), (ActionButtonScript.ButtonState.Attack, "Attack") }, states.ToArray());
+
+        // A swapped-out item can be carried back into the bag.
+        PointTile(Bag, 1, 0);
+        Click();
+        Do($"mouse {holder.position.x} {holder.position.y}");
+        PointTile(slot.transform, 0, 0);
+        Click();
+        Assert.Equal("Ruler", Inventory.selectedItem.itemData.name);
+        PointTile(Bag, 0, 0, 1, 2);
+        Click();
+        Assert.Null(Inventory.selectedItem);
+
+        // A new day's buttons are not held back by the last day's.
+        Do("key Escape", "click BackToMenu", "key Escape", "click Start", "wait 1.5");
+        Point("Door");
+        Click();
+        Do("click Math");
+        ThroughTalk();
+        Do("click PlayerAction1");
+        Assert.Equal(ActionButtonScript.ButtonState.Attack, Find<ActionButtonScript>("PlayerAction1").currentState);
         NoErrors();
     }
 
@@ -247,7 +268,7 @@ public class JobTests
         ThroughTalk();
         Equip(0, "PlayerAction1");
         Equip(1, "PlayerAction2");
-        Do("click PlayerAction1", "click PlayerAction2", "click PlayerAction2");
+        Do("click PlayerAction2", "click PlayerAction2", "click PlayerAction1");
 
         int mark = Mark;
         Do("click EndRound");

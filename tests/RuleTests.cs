@@ -56,12 +56,15 @@ public class RuleTests
     {
         Start();
         Do("click Start", "wait 1.5");
-        PointTile(Bag, 0, 0);
         Inventory.IdNumber = 1;
+        Do("mouse 960 700", "call Main Camera InsertSpecificItem");
+        Assert.Null(Object("Canvas").transform.Find("Item(Clone)"));
+        PointTile(Bag, 0, 0);
         for (int i = 0; i < 9; i++) Do("call Main Camera InsertSpecificItem");
         var placed = Enumerable.Range(0, Bag.childCount).Select(i => Bag.GetChild(i).GetComponent<InventoryItem>()).Where(t => t != null).Select(t => (t.onGridPositionX, t.onGridPositionY));
         Assert.Equal(new[] { (0, 0), (2, 0), (4, 0), (6, 0), (0, 2), (2, 2), (4, 2), (6, 2) }, placed);
         Assert.Null(Inventory.selectedItem);
+        Assert.Null(Object("Canvas").transform.Find("Item(Clone)"));
         NoErrors();
     }
 
@@ -113,16 +116,18 @@ public class RuleTests
     }
 
     [Fact]
-    public void PlayerButtonsKeepAtMostTwoAttackersAndOneDefender()
+    public void PlayerButtonsKeepOneAttackerAndOneDefender()
     {
         Start();
         ToCalendar();
         Do("click Math");
         ThroughTalk();
         State[] States() => new[] { "PlayerAction1", "PlayerAction2", "PlayerAction3" }.Select(StateOf).ToArray();
-        Do("click PlayerAction1", "click PlayerAction2", "click PlayerAction3");
-        Assert.Equal(new[] { State.Inactive, State.Attack, State.Attack }, States());
+        Do("click PlayerAction1", "click PlayerAction2");
+        Assert.Equal(new[] { State.Inactive, State.Attack, State.Inactive }, States());
         Do("click PlayerAction2", "click PlayerAction3");
+        Assert.Equal(new[] { State.Inactive, State.Defense, State.Attack }, States());
+        Do("click PlayerAction3");
         Assert.Equal(new[] { State.Inactive, State.Inactive, State.Defense }, States());
         Do("click PlayerAction3");
         Assert.Equal(new[] { State.Inactive, State.Inactive, State.Attack }, States());
@@ -133,7 +138,7 @@ public class RuleTests
     public void EachLessonEndsOnItsOwnScreen()
     {
         var panels = new[] { "Fail1", "Fail2", "VictoryLevel", "VictoryGame" };
-        foreach (var (lesson, day, win, panel) in new[] { ("English", 3, false, "Fail1"), ("English", 3, true, "VictoryGame"), ("PE", 1, true, "VictoryLevel"), ("PE", 1, false, null) })
+        foreach (var (lesson, day, win, panel) in new[] { ("English", 3, false, "Fail1"), ("English", 3, true, "VictoryGame"), ("PE", 1, true, "VictoryLevel"), ("PE", 1, false, "Fail2") })
         {
             Start();
             Find<GameManager>("GameManager").Calendar = day;
@@ -144,7 +149,7 @@ public class RuleTests
             {
                 Equip(0, "PlayerAction1");
                 Equip(1, "PlayerAction2");
-                Do("click PlayerAction1", "click PlayerAction2", "click PlayerAction2");
+                Do("click PlayerAction2", "click PlayerAction2", "click PlayerAction1");
             }
             for (int round = 0; round < 5 && Text("PlayerHealthText") != "0" && Text("EnemyHealthText") != "0"; round++) Do("click EndRound");
             Assert.Equal(win ? "0" : "5", Text("EnemyHealthText"));

@@ -193,11 +193,12 @@ namespace UnityEngine
                 foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
                 Transform parent = go.transform.parent;
                 if (parent == null) roots.Remove(go); else parent.children.Remove(go.transform);
-                foreach (Component c in go.components) c.destroyed = true;
+                foreach (Component c in go.components) { if (c is MonoBehaviour m && m.awoken) Call(m, "OnDestroy"); c.destroyed = true; }
             }
             else if (obj is Component component)
             {
                 if (component is MonoBehaviour b && b.onEnableCalled) { b.onEnableCalled = false; Call(b, "OnDisable"); }
+                if (component is MonoBehaviour m && m.awoken) Call(m, "OnDestroy");
                 component.gameObject.components.Remove(component);
             }
             obj.destroyed = true;
