@@ -20,7 +20,7 @@ public class Disappear : MonoBehaviour
     private Color DefaultColor;
     private Vector3 mousePosInWorld;
     private GameObject gameManager;
-    private bool x;
+    private bool settingClose;
 
     private Transform myTransform;
     private Rigidbody myRigidbody;
@@ -57,7 +57,7 @@ public class Disappear : MonoBehaviour
         Setting setting = gameManager.GetComponent<Setting>();
         // Drag pickup is allowed only while the setting flag is true, and the flag is refreshed
         // every frame.
-        x = setting.SettingClose;
+        settingClose = setting.SettingClose;
 
     }
     public void OnMouseEnter()
@@ -86,7 +86,7 @@ public class Disappear : MonoBehaviour
 
     public void OnMouseDrag()
     {
-        if (x)
+        if (settingClose)
         {
             // Destroy takes effect at the end of the frame, so the lines below still run.
             Destroy(this.gameObject);
