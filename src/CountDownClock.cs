@@ -13,7 +13,6 @@ public class CountDownClock : MonoBehaviour
     {
         // gameTime is in minutes out of a 60-minute dial. Example: 15 fills 0.25.
         clockBackground.fillAmount = gameTime / 60.0f;
-        int oneMinute = (gameTime * 360) / 60;
     }
 
     // Update is called once per frame

@@ -294,8 +294,7 @@ public class InventoryController : MonoBehaviour
         rectTransform.SetAsLastSibling();
 
         // IdNumber must be a valid index into items, from 0 to Count-1.
-        int selectedItemID = IdNumber;
-        inventoryItem.Set(items[selectedItemID]);
+        inventoryItem.Set(items[IdNumber]);
     }
 
     public void SpecificItemToGrid(ItemGrid grid)
@@ -308,8 +307,7 @@ public class InventoryController : MonoBehaviour
         rectTransform.SetParent(canvasTransform);
         rectTransform.SetAsLastSibling();
 
-        int selectedItemID = IdNumber;
-        inventoryItem.Set(items[selectedItemID]);
+        inventoryItem.Set(items[IdNumber]);
 
         // If the grid has no free space, the new item remains the carried item.
         PlaceItemInGrid(grid);
@@ -422,7 +420,6 @@ public class InventoryController : MonoBehaviour
             // Relies on rectTransform belonging to selectedItem. Every path that sets selectedItem
             // also sets rectTransform.
             rectTransform.position = Input.mousePosition;
-            Image itemImage = selectedItem.GetComponent<Image>();
         }
     }
 
