@@ -37,8 +37,8 @@ public class CountDownClock : MonoBehaviour
         // minutes left. Example: gameTime 30 turns red at 1200 s.
         if(gameTime - Time.realtimeSinceStartup/60.0f <= 10.0f)
         {
-            currentTime.GetComponent<Image>().color = new Vector4(1,0,0,1);
-            clockBackground.color = new Vector4(1,0,0,1);
+            currentTime.GetComponent<Image>().color = Color.red;
+            clockBackground.color = Color.red;
         }
     }
 

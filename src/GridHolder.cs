@@ -40,8 +40,8 @@ public class GridHolder : MonoBehaviour, IPointerEnterHandler
             RectTransform parentRectTransform = gridHolder.GetComponent<RectTransform>();
             // Centres the grid horizontally, assuming 32-unit cells. Example: a width of 200 with
             // 2 cells gives (200-64)/2 = 68.
-            float gridXPosition = (parentRectTransform.rect.width - (widthSlots * 32)) / 2;
-            float gridYPosition = (parentRectTransform.rect.height - ((heightSlots + 100) * 32)) / 100;
+            float gridXPosition = (parentRectTransform.rect.width - (widthSlots * ItemGrid.tileSizeWidth)) / 2;
+            float gridYPosition = (parentRectTransform.rect.height - ((heightSlots + 100) * ItemGrid.tileSizeHeight)) / 100;
             gridObject.transform.localPosition = new Vector3(gridXPosition, gridYPosition, 0);
 
             // Sets the id before the item is placed, so SpecificItemToGrid can read it.
@@ -67,8 +67,8 @@ public class GridHolder : MonoBehaviour, IPointerEnterHandler
                 itemGrid.Init(widthSlots, heightSlots);
 
                 RectTransform parentRectTransform = gridHolder.GetComponent<RectTransform>();
-                float gridXPosition = (parentRectTransform.rect.width - (widthSlots * 32)) / 2;
-                float gridYPosition = (parentRectTransform.rect.height - ((heightSlots + 100) * 32)) / 100;
+                float gridXPosition = (parentRectTransform.rect.width - (widthSlots * ItemGrid.tileSizeWidth)) / 2;
+                float gridYPosition = (parentRectTransform.rect.height - ((heightSlots + 100) * ItemGrid.tileSizeHeight)) / 100;
                 gridObject.transform.localPosition = new Vector3(gridXPosition, gridYPosition, 0);
             }
 
@@ -88,8 +88,8 @@ public class GridHolder : MonoBehaviour, IPointerEnterHandler
                     itemGrid.Init(widthSlots, heightSlots);
 
                     RectTransform parentRectTransform = gridHolder.GetComponent<RectTransform>();
-                    float gridXPosition = (parentRectTransform.rect.width - (widthSlots * 32)) / 2;
-                    float gridYPosition = (parentRectTransform.rect.height - ((heightSlots + 100) * 32)) / 100;
+                    float gridXPosition = (parentRectTransform.rect.width - (widthSlots * ItemGrid.tileSizeWidth)) / 2;
+                    float gridYPosition = (parentRectTransform.rect.height - ((heightSlots + 100) * ItemGrid.tileSizeHeight)) / 100;
                     gridObject.transform.localPosition = new Vector3(gridXPosition, gridYPosition, 0);
                 }
 

@@ -352,8 +352,8 @@ public class InventoryController : MonoBehaviour
             // Shifts the mouse point so it lands on the item's top-left tile instead of its
             // centre, using 32 px tiles. Example: a 3x2 item moves (3-1)*32/2 = 32 px left and 16
             // px up, since screen y grows upward.
-            position.x -= ((selectedItem.WIDTH - 1) * 32f) / 2f;
-            position.y += ((selectedItem.HEIGHT - 1) * 32f) / 2f;
+            position.x -= ((selectedItem.WIDTH - 1) * ItemGrid.tileSizeWidth) / 2f;
+            position.y += ((selectedItem.HEIGHT - 1) * ItemGrid.tileSizeHeight) / 2f;
         }
 
         return selectedItemGrid.GetTileGridPosition(position);

@@ -20,10 +20,10 @@ public class InventoryHighlight : MonoBehaviour
     public void SetSize(InventoryItem targetItem)
     {
         Vector2 size = new Vector2();
-        // Uses 32 px per tile, so a 2x3 item gives 64x96. This must match the offset in
-        // InventoryController.GetTileGridPosition.
-        size.x = targetItem.WIDTH * 32f;
-        size.y = targetItem.HEIGHT * 32f;
+        // Uses the grid's 32 px tiles, as the offset in InventoryController.GetTileGridPosition
+        // does, so a 2x3 item gives 64x96.
+        size.x = targetItem.WIDTH * ItemGrid.tileSizeWidth;
+        size.y = targetItem.HEIGHT * ItemGrid.tileSizeHeight;
         highlighter.sizeDelta = size;
     }
 
